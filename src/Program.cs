@@ -1,0 +1,74 @@
+namespace RenAlertServer {
+	class Program {
+		// Wird vom Dedicated Server beim Beenden zurückgegeben
+		private const int renFdsQuitForced = -1073741510;
+		private const int renFdsQuitNormal = 0;
+		private const int renFdsQuitMap = 128;
+		
+		// Wird benötigt um Process::Responding zu überprüfen.
+		private System.Threading.Thread thread;
+		
+		// Wird als "Ren Dedicated Server" benutzt.
+		private System.Diagnostics.Process renFds;
+		
+		public Program(string[] args) {
+			// Initialisiere Process
+			renFds = new System.Diagnostics.Process();
+			renFds.StartInfo.FileName = "server.dat";
+			renFds.StartInfo.UseShellExecute = false;
+			// Arguments are joined unquoted, so one containing a space reaches the server as
+			// several.
+			renFds.StartInfo.Arguments = string.Join(" ", args);
+			renFds.StartInfo.WorkingDirectory = System.IO.Directory.GetCurrentDirectory();
+			
+			// Initialisiere RenFDS
+			StartFds();
+			
+			// Starte Thread
+			this.thread = new System.Threading.Thread(this.PingFds);
+			// As a foreground thread, it keeps the program alive after Main returns until the
+			// watch loop ends.
+			this.thread.Start();
+		}
+		
+		private void PingFds() {
+			while(true) {
+				if(renFds.HasExited) {
+					// Aborting the current thread ends this loop and with it the program.
+					if(renFds.ExitCode == Program.renFdsQuitNormal) {
+						// Beenden wenn via cmd "quit" eingegeben wurde
+						this.thread.Abort();
+					} else if(renFds.ExitCode == Program.renFdsQuitMap) {
+						// Beenden wenn auf dem Server eine map aufgerufen wurde
+						this.thread.Abort();
+					} else if(renFds.ExitCode == Program.renFdsQuitForced) {
+						// Beenden wenn via STRG+C oder Taskmanager das Programm beendet wurde
+						this.thread.Abort();
+					}
+					else {
+						// RenFDS läuft nicht mehr. Neustarten.
+						StartFds();
+					}
+				}
+				
+				if(!renFds.Responding) {
+					// RenFDS lässt sich nicht mehr benutzen. Neustarten.
+					renFds.Kill();
+					StartFds();
+				}
+				
+				System.Threading.Thread.Sleep (5000);
+			}
+		}
+		
+		private void StartFds() {
+			// Every restart reuses this Process and its StartInfo, so file, arguments and
+			// directory stay the same.
+			renFds.Start();
+		}
+		
+		private static void Main(string[] args) {
+			new Program(args);
+		}
+	}
+}
