@@ -16,9 +16,9 @@ namespace RenAlertServer {
 			renFds = new System.Diagnostics.Process();
 			renFds.StartInfo.FileName = "server.dat";
 			renFds.StartInfo.UseShellExecute = false;
-			// Arguments are joined unquoted, so one containing a space reaches the server as
-			// several.
-			renFds.StartInfo.Arguments = string.Join(" ", args);
+			foreach(string arg in args) {
+				renFds.StartInfo.ArgumentList.Add(arg);
+			}
 			renFds.StartInfo.WorkingDirectory = System.IO.Directory.GetCurrentDirectory();
 			
 			// Initialisiere RenFDS
@@ -34,16 +34,16 @@ namespace RenAlertServer {
 		private void PingFds() {
 			while(true) {
 				if(renFds.HasExited) {
-					// Aborting the current thread ends this loop and with it the program.
+					// Returning ends this loop, the only foreground thread, and with it the program.
 					if(renFds.ExitCode == Program.renFdsQuitNormal) {
 						// Beenden wenn via cmd "quit" eingegeben wurde
-						this.thread.Abort();
+						return;
 					} else if(renFds.ExitCode == Program.renFdsQuitMap) {
 						// Beenden wenn auf dem Server eine map aufgerufen wurde
-						this.thread.Abort();
+						return;
 					} else if(renFds.ExitCode == Program.renFdsQuitForced) {
 						// Beenden wenn via STRG+C oder Taskmanager das Programm beendet wurde
-						this.thread.Abort();
+						return;
 					}
 					else {
 						// RenFDS läuft nicht mehr. Neustarten.
